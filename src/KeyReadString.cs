@@ -772,7 +772,7 @@ namespace USBHandleKeyBoard_14.ADL
                     htmlStr += ByteToCharTwo(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
-                        MessageBox.Show("Read Fail");
+                        MessageBox.Show("Read Fail.");
                     }
                     htmlStr += ByteToCharTwo(lpByte);
                 }
@@ -805,7 +805,7 @@ namespace USBHandleKeyBoard_14.ADL
                     htmlStr += ByteToCharTwo(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
-                        MessageBox.Show("Read Fail");
+                        MessageBox.Show("Read Fail.");
                     }
                     htmlStr += ByteToCharTwo(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
