@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using USBHandleKeyBoard;
 using USBHandleKeyBoard_14.ADL;
 using USBHandleKeyBoard_14.Model;
 using Xunit;
