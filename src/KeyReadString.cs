@@ -754,13 +754,13 @@ namespace USBHandleKeyBoard_14.ADL
                     htmlStr += ByteToChar(lpByte);
                     // ReadUSB fills the same lpByte, so each further report replaces the one
                     // before it, and the caller's buffer ends up holding the last report. A failed
-                    // read shows a message and decoding still goes on with whatever the buffer
-                    // then holds.
+                    // read shows a message and adds nothing to the text.
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
                         MessageBox.Show("Read Fail.");
                     }
-                    htmlStr += ByteToCharTwo(lpByte);
+                    else
+                        htmlStr += ByteToCharTwo(lpByte);
                 }
                 else if (lpByte[1] > 0x10 && lpByte[1] <= 0x18)
                 {
@@ -769,12 +769,14 @@ namespace USBHandleKeyBoard_14.ADL
                     {
                         MessageBox.Show("Read Fail.");
                     }
-                    htmlStr += ByteToCharTwo(lpByte);
+                    else
+                        htmlStr += ByteToCharTwo(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
                         MessageBox.Show("Read Fail.");
                     }
-                    htmlStr += ByteToCharTwo(lpByte);
+                    else
+                        htmlStr += ByteToCharTwo(lpByte);
                 }
                 else if (lpByte[1] > 0x18 && lpByte[1] <= 0x20)
                 {
@@ -783,17 +785,20 @@ namespace USBHandleKeyBoard_14.ADL
                     {
                         MessageBox.Show("Read Fail.");
                     }
-                    htmlStr += ByteToCharTwo(lpByte);
+                    else
+                        htmlStr += ByteToCharTwo(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
                         MessageBox.Show("Read Fail.");
                     }
-                    htmlStr += ByteToCharTwo(lpByte);
+                    else
+                        htmlStr += ByteToCharTwo(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
                         MessageBox.Show("Read Fail.");
                     }
-                    htmlStr += ByteToCharTwo(lpByte);
+                    else
+                        htmlStr += ByteToCharTwo(lpByte);
                 }
                 else if (lpByte[1] > 0x20 && lpByte[1] <= 0x28)
                 {
@@ -802,22 +807,26 @@ namespace USBHandleKeyBoard_14.ADL
                     {
                         MessageBox.Show("Read Fail.");
                     }
-                    htmlStr += ByteToCharTwo(lpByte);
+                    else
+                        htmlStr += ByteToCharTwo(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
                         MessageBox.Show("Read Fail.");
                     }
-                    htmlStr += ByteToCharTwo(lpByte);
+                    else
+                        htmlStr += ByteToCharTwo(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
                         MessageBox.Show("Read Fail.");
                     }
-                    htmlStr += ByteToCharTwo(lpByte);
+                    else
+                        htmlStr += ByteToCharTwo(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
                         MessageBox.Show("Read Fail.");
                     }
-                    htmlStr += ByteToCharTwo(lpByte);
+                    else
+                        htmlStr += ByteToCharTwo(lpByte);
                 }
                 // Keystring is written for every text report, including "" when the length is out
                 // of range.
@@ -838,8 +847,7 @@ namespace USBHandleKeyBoard_14.ADL
             // gives a different character than the same code without it.
             string processstr = "";
 
-            // ch keeps its last value between bytes. A byte that matches nothing appends the
-            // previous character again, or a space if it comes first.
+            // A byte that matches nothing appends nothing.
             char ch = ' ';
             for (int i = 3; i < 9; i++)
             {
@@ -980,12 +988,16 @@ namespace USBHandleKeyBoard_14.ADL
                     ch = (char)('/');
                 else if (lpByte[i] == 0x35)
                     ch = (char)('`');
+                else if (lpByte[i] == 0x2C)
+                    ch = (char)(' ');
                 else if (lpByte[i] == 0x00)
                 {
                     // A zero byte ends the text, and any bytes after it in this report are
                     // ignored.
                     break;
                 } 
+                else
+                    continue;
                 processstr += ch;
             }
             return processstr;
@@ -1115,10 +1127,14 @@ namespace USBHandleKeyBoard_14.ADL
                     ch = (char)('/');
                 else if (lpByte[i] == 0x35)
                     ch = (char)('`');
+                else if (lpByte[i] == 0x2C)
+                    ch = (char)(' ');
                 else if (lpByte[i] == 0x00)
                 {
                     break;
                 }
+                else
+                    continue;
                 processstr += ch;
             }
 

@@ -86,18 +86,20 @@ namespace USBHandleKeyBoard.Tests
             Assert.Equal("Hi!", KeyReadString.KeyReadByByte(Report("0005048B0C9E000000"), keymodel));
             Assert.Equal(4, keymodel.Combin);
             Assert.Equal("Hi!", keymodel.Keystring);
+            // A space is 0x2C; a code with no character, such as 0x28, adds nothing.
+            Assert.Equal("a bc", KeyReadString.KeyReadByByte(Report("000704042C05280600"), keymodel));
         }
 
         [Fact]
         public void TextOverFurtherReports()
         {
-            // "keyboard1234": length 14, six characters in the first report, six in the further one.
-            MainForm.p = Device("000E040E081C051204", "0015071E1F20210000");
+            // "keyboard 1234": length 15, six characters in the first report, seven in the further one.
+            MainForm.p = Device("000F040E081C051204", "0015072C1E1F202100");
             byte[] lpByte = new byte[MainForm.dwBytesToRead];
             Assert.True(EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead));
             KeyModel keymodel = new KeyModel();
             Assert.Equal("", KeyReadString.KeyReadByByte(lpByte, keymodel));
-            Assert.Equal("keyboard1234", keymodel.Keystring);
+            Assert.Equal("keyboard 1234", keymodel.Keystring);
             // No report is left: the next read fails without throwing.
             Assert.False(EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead));
             Assert.Equal(0, MainForm.lpNumberOfBytesRead);
