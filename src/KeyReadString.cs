@@ -953,7 +953,7 @@ namespace USBHandleKeyBoard_14.ADL
                     ch = (char)(lpByte[i] + 0x07);
                 }
                 else if (lpByte[i] == 0x33)
-                    ch = (char)(';');
+                    ch = ';';
                 else if (lpByte[i] == 0xB4)
                 {
                     // 0xB4 becomes 0x34, and - 0x12 gives 0x22, a double quote.
@@ -961,7 +961,7 @@ namespace USBHandleKeyBoard_14.ADL
                     ch = (char)(lpByte[i] - 0x12);
                 }
                 else if (lpByte[i] == 0x34)
-                    ch = (char)('\'');
+                    ch = '\'';
                 else if (lpByte[i] == 0xB5)
                 {
                     // 0xB5 becomes 0x35, and + 0x49 gives 0x7E '~'.
@@ -975,7 +975,7 @@ namespace USBHandleKeyBoard_14.ADL
                     ch = (char)(lpByte[i] + 0x06);
                 }
                 else if (lpByte[i] == 0x36)
-                    ch = (char)(',');
+                    ch = ',';
                 else if (lpByte[i] == 0xB7 || lpByte[i] == 0xB8)
                 {
                     // 0xB7 and 0xB8 become 0x37 and 0x38, and + 0x07 gives '>' and '?'.
@@ -983,13 +983,13 @@ namespace USBHandleKeyBoard_14.ADL
                     ch = (char)(lpByte[i] + 0x07);
                 }
                 else if (lpByte[i] == 0x37)
-                    ch = (char)('.');
+                    ch = '.';
                 else if (lpByte[i] == 0x38)
-                    ch = (char)('/');
+                    ch = '/';
                 else if (lpByte[i] == 0x35)
-                    ch = (char)('`');
+                    ch = '`';
                 else if (lpByte[i] == 0x2C)
-                    ch = (char)(' ');
+                    ch = ' ';
                 else if (lpByte[i] == 0x00)
                 {
                     // A zero byte ends the text, and any bytes after it in this report are
@@ -1096,14 +1096,14 @@ namespace USBHandleKeyBoard_14.ADL
                     ch = (char)(lpByte[i] + 0x07);
                 }
                 else if (lpByte[i] == 0x33)
-                    ch = (char)(';');
+                    ch = ';';
                 else if (lpByte[i] == 0xB4)
                 {
                     lpByte[i] = (byte)(lpByte[i] - 0x80);
                     ch = (char)(lpByte[i] - 0x12);
                 }
                 else if (lpByte[i] == 0x34)
-                    ch = (char)('\'');
+                    ch = '\'';
                 else if (lpByte[i] == 0xB5)
                 {
                     lpByte[i] = (byte)(lpByte[i] - 0x80);
@@ -1115,20 +1115,20 @@ namespace USBHandleKeyBoard_14.ADL
                     ch = (char)(lpByte[i] + 0x06);
                 }
                 else if (lpByte[i] == 0x36)
-                    ch = (char)(',');
+                    ch = ',';
                 else if (lpByte[i] == 0xB7 || lpByte[i] == 0xB8)
                 {
                     lpByte[i] = (byte)(lpByte[i] - 0x80);
                     ch = (char)(lpByte[i] + 0x07);
                 }
                 else if (lpByte[i] == 0x37)
-                    ch = (char)('.');
+                    ch = '.';
                 else if (lpByte[i] == 0x38)
-                    ch = (char)('/');
+                    ch = '/';
                 else if (lpByte[i] == 0x35)
-                    ch = (char)('`');
+                    ch = '`';
                 else if (lpByte[i] == 0x2C)
-                    ch = (char)(' ');
+                    ch = ' ';
                 else if (lpByte[i] == 0x00)
                 {
                     break;
