@@ -740,18 +740,18 @@ namespace USBHandleKeyBoard_14.ADL
                 // eight: 9–16 needs one, 17–24 two, 25–32 three, and 33–40 four. A length above
                 // 0x28 reads nothing and leaves Keystring "".
                 keymodel.Combin = 4;
-                string htmlStr;
-                htmlStr = "";
+                string keystring;
+                keystring = "";
                 if (lpByte[1] <= 0x08)
                 {
                     // Only this one-report case also puts the text into the returned string. The
                     // longer cases return "" and leave the text in Keystring alone.
-                    htmlStr += ByteToChar(lpByte);
-                    Readstring = htmlStr;
+                    keystring += ByteToChar(lpByte);
+                    Readstring = keystring;
                 }
                 else if (lpByte[1] > 0x08 && lpByte[1] <= 0x10)
                 {
-                    htmlStr += ByteToChar(lpByte);
+                    keystring += ByteToChar(lpByte);
                     // ReadUSB fills the same lpByte, so each further report replaces the one
                     // before it, and the caller's buffer ends up holding the last report. A failed
                     // read shows a message and adds nothing to the text.
@@ -760,77 +760,77 @@ namespace USBHandleKeyBoard_14.ADL
                         MessageBox.Show("Read Fail.");
                     }
                     else
-                        htmlStr += ByteToCharTwo(lpByte);
+                        keystring += ByteToCharTwo(lpByte);
                 }
                 else if (lpByte[1] > 0x10 && lpByte[1] <= 0x18)
                 {
-                    htmlStr += ByteToChar(lpByte);
+                    keystring += ByteToChar(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
                         MessageBox.Show("Read Fail.");
                     }
                     else
-                        htmlStr += ByteToCharTwo(lpByte);
+                        keystring += ByteToCharTwo(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
                         MessageBox.Show("Read Fail.");
                     }
                     else
-                        htmlStr += ByteToCharTwo(lpByte);
+                        keystring += ByteToCharTwo(lpByte);
                 }
                 else if (lpByte[1] > 0x18 && lpByte[1] <= 0x20)
                 {
-                    htmlStr += ByteToChar(lpByte);
+                    keystring += ByteToChar(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
                         MessageBox.Show("Read Fail.");
                     }
                     else
-                        htmlStr += ByteToCharTwo(lpByte);
+                        keystring += ByteToCharTwo(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
                         MessageBox.Show("Read Fail.");
                     }
                     else
-                        htmlStr += ByteToCharTwo(lpByte);
+                        keystring += ByteToCharTwo(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
                         MessageBox.Show("Read Fail.");
                     }
                     else
-                        htmlStr += ByteToCharTwo(lpByte);
+                        keystring += ByteToCharTwo(lpByte);
                 }
                 else if (lpByte[1] > 0x20 && lpByte[1] <= 0x28)
                 {
-                    htmlStr += ByteToChar(lpByte);
+                    keystring += ByteToChar(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
                         MessageBox.Show("Read Fail.");
                     }
                     else
-                        htmlStr += ByteToCharTwo(lpByte);
+                        keystring += ByteToCharTwo(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
                         MessageBox.Show("Read Fail.");
                     }
                     else
-                        htmlStr += ByteToCharTwo(lpByte);
+                        keystring += ByteToCharTwo(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
                         MessageBox.Show("Read Fail.");
                     }
                     else
-                        htmlStr += ByteToCharTwo(lpByte);
+                        keystring += ByteToCharTwo(lpByte);
                     if (USBHandleKeyBoard.EvleNoUSB.ReadUSB(MainForm.p, lpByte, MainForm.dwBytesToRead, ref MainForm.lpNumberOfBytesRead) == false)
                     {
                         MessageBox.Show("Read Fail.");
                     }
                     else
-                        htmlStr += ByteToCharTwo(lpByte);
+                        keystring += ByteToCharTwo(lpByte);
                 }
                 // Keystring is written for every text report, including "" when the length is out
                 // of range.
-                keymodel.Keystring = htmlStr;
+                keymodel.Keystring = keystring;
             }
             return Readstring;
 
