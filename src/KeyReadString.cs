@@ -848,7 +848,7 @@ namespace USBHandleKeyBoard_14.ADL
             string processstr = "";
 
             // A byte that matches nothing appends nothing.
-            char ch = ' ';
+            char ch;
             for (int i = 3; i < 9; i++)
             {
                 // Lowercase letters: 0x04 + 0x5D = 0x61 'a', and 0x1D gives 'z'.
@@ -1012,7 +1012,7 @@ namespace USBHandleKeyBoard_14.ADL
         {
             string processstr = "";
 
-            char ch = ' ';
+            char ch;
             // Byte 1 is text here, not a length, so the loop starts at index 1. A zero byte still
             // ends the text early.
             for (int i = 1; i < 9; i++)
